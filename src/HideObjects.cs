@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Each frame hides the mesh of every object between this camera and the target, then shows it
+/// again on the next frame.
+/// </summary>
+public class HideObjects : MonoBehaviour
+{
+	public Transform WatchTarget;
+
+	public LayerMask OccluderMask;
+
+	private List<Transform> _LastTransforms;
+
+	private void Start()
+	{
+		_LastTransforms = new List<Transform>();
+	}
+
+	private void Update()
+	{
+			// Renderers hidden last frame are shown again first, so an object that no longer
+			// blocks the view reappears.
+			if (_LastTransforms.Count > 0) {
+				foreach (Transform _LastTransform in _LastTransforms) {
+					_LastTransform.GetComponent<MeshRenderer>().enabled = true;
+				}
+				_LastTransforms.Clear();
+			}
+
+		RaycastHit[] array = Physics.RaycastAll(base.transform.position, WatchTarget.transform.position - base.transform.position, Vector3.Distance(WatchTarget.transform.position, base.transform.position), OccluderMask);
+		if (array.Length > 0) {
+			RaycastHit[] array2 = array;
+			for (int i = 0; i < array2.Length; i++) {
+				RaycastHit raycastHit = array2[i];
+				// The target and anything under its root are left visible.
+				if (raycastHit.collider.gameObject.transform != WatchTarget && raycastHit.collider.transform.root != WatchTarget) {
+					MeshRenderer component = raycastHit.collider.gameObject.GetComponent<MeshRenderer>();
+					if (component != null) {
+						component.enabled = false;
+						_LastTransforms.Add(raycastHit.collider.gameObject.transform);
+					} else {
+						Debug.Log(raycastHit.collider.gameObject.name);
+					}
+				}
+			}
+		}
+	}
+}
