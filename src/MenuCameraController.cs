@@ -19,5 +19,6 @@ public class MenuCameraController : MonoBehaviour
 		_Angle += Time.deltaTime * _RotateSpeed;
 		// The angle is clamped instead of wrapped, so it stops at 360 after one full turn.
 		_Angle = Mathf.Clamp(_Angle, 0f, 360f);
+		_Transform.rotation = Quaternion.Euler(0f, _Angle, 0f);
 	}
 }
