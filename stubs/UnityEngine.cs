@@ -220,16 +220,14 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Player.Load(index); }
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForEndOfFrame : YieldInstruction { }
+	public class WaitForEndOfFrame { }
 
 	/// <summary>
 	/// The host's side of the engine: the scenes it registers, and the frames it runs.

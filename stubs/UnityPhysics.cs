@@ -8,11 +8,12 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force, Impulse }
 
+	/// <summary>A body of mass 1, so a force is its acceleration and an impulse its change of velocity.</summary>
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
 		bool _isKinematic;
-		public float mass = 1f, drag;
+		public float drag;
 		internal Vector3 force;
 		internal HashSet<Collider> touching = new HashSet<Collider>();
 
@@ -31,7 +32,7 @@ namespace UnityEngine
 			}
 			if (mode == ForceMode.Impulse)
 			{
-				velocity += force / mass;
+				velocity += force;
 			}
 			else
 			{
@@ -92,7 +93,7 @@ namespace UnityEngine
 			List<SphereCollider> colliders = Player.Active<SphereCollider>();
 			foreach (Rigidbody body in Player.Active<Rigidbody>().Where(b => !b.isKinematic))
 			{
-				body.velocity = (body.velocity + body.force / body.mass * dt) * Math.Max(0f, 1f - body.drag * dt);
+				body.velocity = (body.velocity + body.force * dt) * Math.Max(0f, 1f - body.drag * dt);
 				body.force = Vector3.zero;
 				Transform t = body.transform;
 				t.position += body.velocity * dt;

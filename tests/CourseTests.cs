@@ -222,7 +222,7 @@ public class CourseTests
 		AtTee();
 		Assert.Single(Run("HitBallButton", "wait 0.1").Split("sound: Hit").Skip(1));
 		Ball.position = Ball.position.normalized * (CourseScene.Radius + 2f);
-		Assert.Contains("sound: Hit", Run("wait 1"));
+		Assert.Contains("sound: Hit", Run("wait 0.3"));
 	}
 
 	[Fact]
@@ -408,6 +408,10 @@ public class CourseTests
 		Assert.Same(square, Course.pauseAd.mainTexture);
 		Run("MenuButton", "IsOutOfBounds", "wait 0.1");
 		Assert.Same(square, Course.gameAd.mainTexture);
+		CourseController.m_adTexture = wide;
+		Run("outOfBounds", "wait 1", "HitBallButton", "wait 2");
+		Assert.StartsWith("Hole In One!", Course._InfoLabel.text);
+		Assert.False(PlayerPrefs.HasKey("Hole0"));
 	}
 
 	[Fact]
@@ -427,13 +431,13 @@ public class CourseTests
 		Run("wait 1", "HitBallButton");
 		Transform exit = CourseScene.Chute.GetComponent<ChuteController>()._ExitTransform;
 		string printed = "";
-		while (Ball.gameObject.activeSelf)
+		for (int frame = 0; frame < 60 && Ball.gameObject.activeSelf; frame++)
 		{
 			printed += Run("wait 0.02");
 		}
 		Assert.Contains("sound: InGoal", printed);
 		float hidden = Time.time;
-		while (!Ball.gameObject.activeSelf)
+		for (int frame = 0; frame < 120 && !Ball.gameObject.activeSelf; frame++)
 		{
 			Player.Frame(1f / 60f);
 		}
