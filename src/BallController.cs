@@ -13,8 +13,8 @@ public class BallController : MonoBehaviour {
 		_Transform = transform;
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step, so the pull does not depend on the frame rate
+	void FixedUpdate () {
 		// Pulls toward the world origin, taken as the planet centre, with strength 80.
 		_Rigidbody.AddForce(_Transform.position.normalized * -80);	
 	}

@@ -27,6 +27,10 @@ public class ClearSight : MonoBehaviour {
 
 	void OnDrawGizmos()
 	{
+		// The editor draws gizmos outside play too, before any Awake has set Instance.
+		if (BallAttachmentController.Instance == null) {
+			return;
+		}
 		Vector3 direction = BallAttachmentController.Instance._BallTransform.position - transform.position;
 		direction.Normalize();
 		Gizmos.DrawRay(transform.position, direction * DistanceToPlayer);

@@ -147,6 +147,11 @@ public class CourseController : MonoBehaviour
 			_MenuPanel.SetActive(false);
 			Analytics.changeScreen("unpause");
 			Time.timeScale = 1f;
+			// The background pause is entered only from a rolling ball, so the roll goes on.
+			if (_CourseState == CourseState.Pause)
+			{
+				_CourseState = CourseState.Moving;
+			}
 			return;
 		}
 		_GamePanel.SetActive(false);
@@ -186,6 +191,15 @@ public class CourseController : MonoBehaviour
 		AdmobAdAgent.OnDismissScreenInterstitial += dismissAd;
 		AdmobAdAgent.OnFailedToReceiveAdInterstitial += adFailed;
 		AdmobAdAgent.OnReceiveAdInterstitial += adLoaded;
+	}
+
+	private void OnDestroy()
+	{
+		AdmobAdAgent.OnAdShown -= adShown;
+		AdmobAdAgent.OnPresentScreenInterstitial -= adShown;
+		AdmobAdAgent.OnDismissScreenInterstitial -= dismissAd;
+		AdmobAdAgent.OnFailedToReceiveAdInterstitial -= adFailed;
+		AdmobAdAgent.OnReceiveAdInterstitial -= adLoaded;
 	}
 
 	private void adLoaded()
@@ -376,17 +390,20 @@ public class CourseController : MonoBehaviour
 					if (m_adTexture.width != m_adTexture.height)
 					{
 						MG.Utils.Singleton<MoreGamers>.Instance.banner(MG.Enums.BannerSize.Standard);
-						// This return skips the state assignment at the end, so the state stays
-						// the same and the next call runs this branch again.
-						return;
+					}
+					else
+					{
+						pauseAd.mainTexture = m_adTexture;
 					}
 				}
 				else if (m_adTexture.width == m_adTexture.height)
 				{
 					MG.Utils.Singleton<MoreGamers>.Instance.banner(MG.Enums.BannerSize.Large);
-					return;
 				}
-				pauseAd.mainTexture = m_adTexture;
+				else
+				{
+					pauseAd.mainTexture = m_adTexture;
+				}
 			}
 			gameAdvert.SetActive(false);
 			break;
@@ -482,17 +499,20 @@ public class CourseController : MonoBehaviour
 					if (m_adTexture.width != m_adTexture.height)
 					{
 						MG.Utils.Singleton<MoreGamers>.Instance.banner(MG.Enums.BannerSize.Standard);
-						// Returning here skips the best-score save, the _IsInGoal flag and the
-						// ball's goal handling for this hole.
-						return;
+					}
+					else
+					{
+						gameAd.mainTexture = m_adTexture;
 					}
 				}
 				else if (m_adTexture.width == m_adTexture.height)
 				{
 					MG.Utils.Singleton<MoreGamers>.Instance.banner(MG.Enums.BannerSize.Large);
-					return;
 				}
-				gameAd.mainTexture = m_adTexture;
+				else
+				{
+					gameAd.mainTexture = m_adTexture;
+				}
 			}
 			_ShouldUpdate = false;
 			BallAttachmentController.Instance.InGoal(_Score == 1);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: game objects, components and the transform hierarchy, the frame
-// (Awake, Start, physics, Update, coroutines, LateUpdate), messages by name, a small physics of
-// spheres, audio that writes what it plays, PlayerPrefs for the run and scenes built by the host.
+// (Awake, Start, FixedUpdate and physics, Update, coroutines, LateUpdate; OnDestroy on a load),
+// messages by name, a small physics of spheres, audio that writes what it plays, PlayerPrefs for
+// the run and scenes built by the host.
 // No renderer and no editor.
 using System;
 using System.Collections;
@@ -253,6 +254,10 @@ namespace UnityEngine
 		/// <summary>Ends the scene's objects, builds the scene anew and wakes it, as a scene load does.</summary>
 		internal static void Load(int index)
 		{
+			foreach (MonoBehaviour script in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.awoken).ToList())
+			{
+				Call(script, "OnDestroy");
+			}
 			objects.Clear();
 			_routines.Clear();
 			_scenes[index]();
@@ -266,6 +271,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += seconds;
 			Wake();
+			Send("FixedUpdate");
 			Physics.Simulate(Time.deltaTime);
 			Send("Update");
 			foreach (Routine routine in _routines.ToArray())

@@ -323,9 +323,15 @@ public class CourseTests
 		Run("wait 1");
 		Assert.True(Course._MenuPanel.activeSelf);
 		Assert.Equal(lying, Ball.position);
+		Run("MenuButton", "wait 4");
+		Assert.True(Course._GamePowerPanel.activeSelf);
 
-		Run("MenuButton", "CourseOver");
+		Run("CourseOver");
 		Assert.Equal("Game Over", Course._InfoLabel.text);
+		Assert.True(Course._MenuPanel.activeSelf);
+
+		CourseController.m_adTexture = new Texture2D(128, 64);
+		Run("RestartButton", "HitBallButton", "wait 0.1", "background", "background");
 		Assert.True(Course._MenuPanel.activeSelf);
 	}
 
@@ -379,7 +385,7 @@ public class CourseTests
 		Assert.Contains("Ad loaded", Run("gotoMainMenu", "pressStart"));
 		string printed = Run("HitBallButton", "wait 1", "HitBallButton", "wait 3");
 		Assert.True(printed.IndexOf("Ad shown on screen") < printed.IndexOf("Ad dismissed"));
-		Assert.Contains("Ad loaded", printed.Substring(printed.IndexOf("Ad dismissed")));
+		Assert.Contains("Ad loaded\nAd dismissed", printed);
 	}
 
 	[Fact]
@@ -411,7 +417,7 @@ public class CourseTests
 		CourseController.m_adTexture = wide;
 		Run("outOfBounds", "wait 1", "HitBallButton", "wait 2");
 		Assert.StartsWith("Hole In One!", Course._InfoLabel.text);
-		Assert.False(PlayerPrefs.HasKey("Hole0"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Hole0"));
 	}
 
 	[Fact]
