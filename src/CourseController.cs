@@ -518,12 +518,12 @@ public class CourseController : MonoBehaviour
 			BallAttachmentController.Instance.InGoal(_Score == 1);
 			_IsInGoal = true;
 			// 99 stands in for a hole with no saved best, so any real score replaces it.
-			int key = 99;
+			int best = 99;
 			if (PlayerPrefs.HasKey("Hole" + _HoleIndex))
 			{
-				key = PlayerPrefs.GetInt("Hole" + _HoleIndex);
+				best = PlayerPrefs.GetInt("Hole" + _HoleIndex);
 			}
-			if (_Score < key)
+			if (_Score < best)
 			{
 				PlayerPrefs.SetInt("Hole" + _HoleIndex, _Score);
 				PlayerPrefs.Save();
@@ -797,8 +797,7 @@ public class CourseController : MonoBehaviour
 		_HoleLabel.text = "Hole " + (_HoleIndex + 1) + " - " + _Holes[_HoleIndex]._Par;
 		if (PlayerPrefs.HasKey("Hole" + _HoleIndex))
 		{
-			UILabel holeLabel = _HoleLabel;
-			holeLabel.text = holeLabel.text + "\nBest - " + PlayerPrefs.GetInt("Hole" + _HoleIndex) + " Hits";
+			_HoleLabel.text += "\nBest - " + PlayerPrefs.GetInt("Hole" + _HoleIndex) + " Hits";
 		}
 		else
 		{
