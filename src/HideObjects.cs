@@ -23,22 +23,21 @@ public class HideObjects : MonoBehaviour
 			// Renderers hidden last frame are shown again first, so an object that no longer
 			// blocks the view reappears.
 			if (_LastTransforms.Count > 0) {
-				foreach (Transform _LastTransform in _LastTransforms) {
-					_LastTransform.GetComponent<MeshRenderer>().enabled = true;
+				foreach (Transform lastTransform in _LastTransforms) {
+					lastTransform.GetComponent<MeshRenderer>().enabled = true;
 				}
 				_LastTransforms.Clear();
 			}
 
-		RaycastHit[] array = Physics.RaycastAll(base.transform.position, WatchTarget.transform.position - base.transform.position, Vector3.Distance(WatchTarget.transform.position, base.transform.position), OccluderMask);
-		if (array.Length > 0) {
-			RaycastHit[] array2 = array;
-			for (int i = 0; i < array2.Length; i++) {
-				RaycastHit raycastHit = array2[i];
+		RaycastHit[] hits = Physics.RaycastAll(transform.position, WatchTarget.transform.position - transform.position, Vector3.Distance(WatchTarget.transform.position, transform.position), OccluderMask);
+		if (hits.Length > 0) {
+			for (int i = 0; i < hits.Length; i++) {
+				RaycastHit raycastHit = hits[i];
 				// The target and anything under its root are left visible.
 				if (raycastHit.collider.gameObject.transform != WatchTarget && raycastHit.collider.transform.root != WatchTarget) {
-					MeshRenderer component = raycastHit.collider.gameObject.GetComponent<MeshRenderer>();
-					if (component != null) {
-						component.enabled = false;
+					MeshRenderer meshRenderer = raycastHit.collider.gameObject.GetComponent<MeshRenderer>();
+					if (meshRenderer != null) {
+						meshRenderer.enabled = false;
 						_LastTransforms.Add(raycastHit.collider.gameObject.transform);
 					} else {
 						Debug.Log(raycastHit.collider.gameObject.name);
