@@ -53,8 +53,6 @@ public class BallAttachmentController : MonoBehaviour {
 			// grab a vector pointing outward from the planet
 			Vector3 up = _Transform.position.normalized;
 
-			Vector3 oldUp = _Transform.up;
-
 			// use the vector to determine  rotation
 			Quaternion target = Quaternion.FromToRotation(_Transform.up, up) * _Transform.rotation;
 			// t = 50*deltaTime is about 0.83 at 60 fps. At 50 fps or below it reaches 1, which
@@ -99,7 +97,6 @@ public class BallAttachmentController : MonoBehaviour {
 		_BallAudioSource.PlayOneShot(_BallHit);
 		
 		_BallRigidBody.isKinematic = false;
-		Vector3 up = _Transform.position.normalized;
 		// The shot goes along the pivot's forward, so the aim is whatever rotation AlignToHole or
 		// LateUpdate left.
 		_BallRigidBody.AddForce(_Transform.forward * power, ForceMode.Impulse);

@@ -8,6 +8,6 @@ public class GoalController : MonoBehaviour
 	/// </summary>
 	private void OnTriggerEnter(Collider other)
 	{
-		CourseController.Instance.IsInGoal(base.transform);
+		CourseController.Instance.IsInGoal(transform);
 	}
 }

@@ -10,7 +10,7 @@ public class MenuCameraController : MonoBehaviour
 
 	private void Start()
 	{
-		_Transform = base.transform;
+		_Transform = transform;
 		_Angle = 0f;
 	}
 
